@@ -18,6 +18,8 @@ public class MoveController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
+		genericCar.transform.Rotate (Vector3.up, controllScript.currentRotation * maxRotate * Time.deltaTime);
+		genericCar.transform.Translate (Vector3.forward * controllScript.currentSpeed * maxSpeed * Time.deltaTime);
 		// Sits 1.2 units above the car, using local positions.
 		transform.localPosition = new Vector3 (
 			genericCar.transform.localPosition.x,
