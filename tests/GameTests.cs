@@ -138,7 +138,8 @@ public class GameTests {
         Host.Load("Level1");
         Run("touch 1100 180 Stationary 30");
         Vector3 car = GameObject.Find("genericCar").transform.localPosition;
-        Assert.Equal((0, 10), (car.x, car.z), (a, b) => Math.Abs(a.Item1 - b.Item1) < 0.01 && Math.Abs(a.Item2 - b.Item2) < 0.01);
+        Assert.Equal(0, car.x, 2);
+        Assert.Equal(10, car.z, 2);
         Assert.Equal(car.z, GameObject.Find("follower").transform.localPosition.z);
         Run("touch 244 100 Stationary 30");
         Assert.Equal(45, Heading("genericCar"), 1);

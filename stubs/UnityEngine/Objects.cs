@@ -27,7 +27,7 @@ namespace UnityEngine {
         }
 
         public void SendMessage(string methodName, object value) {
-            foreach (Component c in components.ToList()) {
+            foreach (Component c in components) {
                 c.Call(methodName, value);
             }
         }

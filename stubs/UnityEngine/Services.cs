@@ -5,9 +5,9 @@ using System.IO;
 using System.Linq;
 
 namespace UnityEngine {
-    public class GUIElement : Behaviour {
+    public abstract class GUIElement : Behaviour {
         public bool HitTest(Vector2 screenPosition) { return GetScreenRect().Contains(screenPosition); }
-        public virtual Rect GetScreenRect() { return new Rect(); }
+        public abstract Rect GetScreenRect();
         protected Vector2 Origin() { return new Vector2(transform.localPosition.x * Screen.width, transform.localPosition.y * Screen.height); }
     }
 
