@@ -27,7 +27,7 @@ public static class Host {
         string[] a = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         switch (a.Length > 0 ? a[0] : "") {
             case "touch":
-                Touch t = new Touch { position = new Vector2(float.Parse(a[1]), float.Parse(a[2])), phase = Enum.Parse<TouchPhase>(a[3]) };
+                Touch t = new Touch { position = new Vector2(float.Parse(a[1], CultureInfo.InvariantCulture), float.Parse(a[2], CultureInfo.InvariantCulture)), phase = Enum.Parse<TouchPhase>(a[3]) };
                 for (int i = a.Length > 4 ? int.Parse(a[4]) : 1; i > 0 && !Engine.quit; i--) {
                     Input.touches = new[] { t };
                     Step();
@@ -38,7 +38,7 @@ public static class Host {
                 Step();
                 break;
             case "wait":
-                for (int i = (int)Math.Round(float.Parse(a[1]) / Time.deltaTime); i > 0 && !Engine.quit; i--) {
+                for (int i = (int)Math.Round(float.Parse(a[1], CultureInfo.InvariantCulture) / Time.deltaTime); i > 0 && !Engine.quit; i--) {
                     Step();
                 }
                 break;
