@@ -21,7 +21,7 @@ public class CarCrashHandler : MonoBehaviour {
         // every frame.
         if (col.gameObject.name != "BodyCollider") {
             isCrash = true;
+            audio.PlayOneShot(crash);
         }
-        audio.PlayOneShot(crash);
     }
 }

@@ -34,9 +34,9 @@ public class Controller : MonoBehaviour {
         AccController.pixelInset = accPos;
         AccController.transform.localPosition = new Vector3(0.95f, 0.05f, 0);
 
-        // Speed is (y - accCenter) / (accSize / 2). At height 720, accCenter is 108, so a touch at
-        // y=180 gives 1 and the pedal bottom (y=36) gives -1.
-        accCenter = accSize / 2 + Screen.height * 0.05f;
+        // Speed is (y - accCenter) / accSize. At height 720, accCenter is 180, so the pedal top
+        // (y=324) gives 1 and the pedal bottom (y=36) gives -1.
+        accCenter = accSize + Screen.height * 0.05f;
         // The horizontal offset uses screen width because the wheel sits at 5% of the width.
         wheelCenter = wheelSize / 2 + Screen.width * 0.05f;
 
@@ -69,7 +69,7 @@ public class Controller : MonoBehaviour {
                 if (AccController.HitTest(Input.GetTouch(i).position)) {
                     if (Input.GetTouch(i).phase == TouchPhase.Stationary || Input.GetTouch(i).phase == TouchPhase.Moved) {
                         isAccKeyDown = true;
-                        currentSpeed = (Input.GetTouch(i).position.y - accCenter) / (accSize / 2);
+                        currentSpeed = (Input.GetTouch(i).position.y - accCenter) / accSize;
                     }
                 }
                 if (WheelController.HitTest(Input.GetTouch(i).position)) {

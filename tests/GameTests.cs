@@ -99,8 +99,8 @@ public class GameTests {
     [Fact]
     public void TouchControlsDriveUntilTheLevelEnds() {
         Host.Load("Level1");
-        Run("touch 1100 180 Stationary");
-        Assert.Equal(1, Controls().currentSpeed);
+        Run("touch 1100 252 Stationary");
+        Assert.Equal(0.5f, Controls().currentSpeed);
         Run("touch 1100 36 Moved");
         Assert.Equal(-1, Controls().currentSpeed);
         Run("touch 244 100 Stationary");
@@ -119,7 +119,7 @@ public class GameTests {
             Run("touch " + x + " 500 Moved");
         }
         Assert.Equal(360 - 141, Heading("Camera"), 3);
-        Run("trigger carBody Obstacle Enter", "touch 1100 180 Stationary");
+        Run("trigger carBody Obstacle Enter", "touch 1100 252 Stationary");
         Assert.Equal(0, Controls().currentSpeed);
     }
 
@@ -136,10 +136,10 @@ public class GameTests {
     [Fact]
     public void PedalAndWheelMoveTheCarAndTheFollowerTracksIt() {
         Host.Load("Level1");
-        Run("touch 1100 180 Stationary 30");
+        Run("touch 1100 252 Stationary 30");
         Vector3 car = GameObject.Find("genericCar").transform.localPosition;
         Assert.Equal(0, car.x, 2);
-        Assert.Equal(10, car.z, 2);
+        Assert.Equal(5, car.z, 2);
         Assert.Equal(car.z, GameObject.Find("follower").transform.localPosition.z);
         Run("touch 244 100 Stationary 30");
         Assert.Equal(45, Heading("genericCar"), 1);
