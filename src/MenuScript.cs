@@ -40,7 +40,7 @@ public class MenuScript : MonoBehaviour {
             mute.text = "Mute OFF";
         }
 
-        level.text = "Level " + "1";
+        level.text = "Level 1";
 	}
 	
 	// Update is called once per frame
